@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Character stat dropdown class
+/// </summary>
+public class StatDropdown : MonoBehaviour
+{
+    private void Awake()
+    {
+        Dropdown dropdown = GetComponent<Dropdown>();
+
+        dropdown.options.Clear();
+
+        // Options run from 0 to MaxStat-1, one fewer than Statistics allows.
+        for (int i = 0; i < BalanceController.Instance.MaxStat; i++)
+        {
+            dropdown.options.Add(new Dropdown.OptionData("" + i));
+        }
+
+        dropdown.RefreshShownValue();
+    }
+}
