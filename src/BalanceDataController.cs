@@ -1,0 +1,4 @@
+public class BalanceDataController : SheetDataController<BalanceData>
+{
+	public override string SheetName { get { return "Balance"; } }
+}

@@ -1,0 +1,4 @@
+public class ScriptsDataController : SheetDataController<ScriptsData>
+{
+	public override string SheetName { get { return "Scripts"; } }
+}

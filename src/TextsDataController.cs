@@ -1,0 +1,4 @@
+public class TextsDataController : SheetDataController<TextsData>
+{
+	public override string SheetName { get { return "Texts"; } }
+}
