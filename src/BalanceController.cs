@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Google.GData.Client;
 using UnityEngine.UI;
@@ -86,9 +87,9 @@ public class BalanceController : MonoBehaviour {
 
 			switch(data.Key){
 			case "MicrophoneVolumeScale":
-				// float.Parse and int.Parse use the current culture and throw on empty or
-				// malformed cells, which stops the rest of the parse.
-				MicrophoneVolumeScale = float.Parse(data.Val);
+				// float.Parse uses the invariant culture and int.Parse the current culture; both
+				// throw on empty or malformed cells, which stops the rest of the parse.
+				MicrophoneVolumeScale = float.Parse(data.Val, CultureInfo.InvariantCulture);
 				break;
 			case "MaxStat":
 				MaxStat = int.Parse(data.Val);
@@ -104,22 +105,22 @@ public class BalanceController : MonoBehaviour {
 				Locations = data.Val.Split(new char[]{','});
 				break;
 			case "GameWinOffset":
-				GameWinOffset = float.Parse(data.Val);
+				GameWinOffset = float.Parse(data.Val, CultureInfo.InvariantCulture);
 				break;
 			case "GameMaxFillPercent":
-				GameMaxFillPercent = float.Parse(data.Val);
+				GameMaxFillPercent = float.Parse(data.Val, CultureInfo.InvariantCulture);
 				break;
 			case "GameMinFillPercent":
-				GameMinFillPercent = float.Parse(data.Val);
+				GameMinFillPercent = float.Parse(data.Val, CultureInfo.InvariantCulture);
 				break;
 			case "GameMaxSpeed":
-				GameMaxSpeed = float.Parse(data.Val);
+				GameMaxSpeed = float.Parse(data.Val, CultureInfo.InvariantCulture);
 				break;
 			case "GameMinSpeed":
-				GameMinSpeed = float.Parse(data.Val);
+				GameMinSpeed = float.Parse(data.Val, CultureInfo.InvariantCulture);
 				break;
 			case "GameDistanceBetweenParts":
-				GameDistanceBetweenParts = float.Parse(data.Val);
+				GameDistanceBetweenParts = float.Parse(data.Val, CultureInfo.InvariantCulture);
 				break;
 			case "Version":
 				Version = int.Parse(data.Val);
@@ -129,16 +130,16 @@ public class BalanceController : MonoBehaviour {
 				GameMaxFail = int.Parse(data.Val);
 				break;
 			case "VolumeInitialCooldown":
-				VolumeInitialCooldown = float.Parse(data.Val);
+				VolumeInitialCooldown = float.Parse(data.Val, CultureInfo.InvariantCulture);
 				break;
 			case "VolumeCooldown":
-				VolumeCooldown = float.Parse(data.Val);
+				VolumeCooldown = float.Parse(data.Val, CultureInfo.InvariantCulture);
 				break;
 			case "VolumeMultiplier":
-				VolumeMultiplier = float.Parse(data.Val);
+				VolumeMultiplier = float.Parse(data.Val, CultureInfo.InvariantCulture);
 				break;
 			case "TimerSeconds":
-				TimerSeconds = float.Parse(data.Val);
+				TimerSeconds = float.Parse(data.Val, CultureInfo.InvariantCulture);
 				break;
 			// Any integer above zero enables the language; 0 or a negative value disables it.
 			case "English_Avaliable":

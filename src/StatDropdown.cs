@@ -12,8 +12,7 @@ public class StatDropdown : MonoBehaviour
 
         dropdown.options.Clear();
 
-        // Options run from 0 to MaxStat-1, one fewer than Statistics allows.
-        for (int i = 0; i < BalanceController.Instance.MaxStat; i++)
+        for (int i = 0; i <= BalanceController.Instance.MaxStat; i++)
         {
             dropdown.options.Add(new Dropdown.OptionData("" + i));
         }
