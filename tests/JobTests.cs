@@ -47,6 +47,7 @@ public class JobTests : AppTest
 	public void BottomBarSwitchesTabsDisablesTheCurrentOneAndClosesOptions()
 	{
 		Start();
+		Assert.False(Get<Button>("Canvas/BottomBar/MainButton").interactable);
 		Run("click Canvas/BottomBar/OptionsButton", "click Canvas/BottomBar/LockpickButton");
 		Assert.True(Shown("Canvas/LockpickTab"));
 		Assert.False(Shown("Canvas/MainTab"));
@@ -302,7 +303,9 @@ public class JobTests : AppTest
 		Run("click Canvas/ScavengeTab/StartButton", "wait 1");
 		Assert.Equal("RESUME", Text("Canvas/ScavengeTab/StartButton/Text"));
 		Assert.Equal(fill, Get<Image>("Canvas/ScavengeTab/Clock").fillAmount);
-		Run("click Canvas/ScavengeTab/StartButton", "click Canvas/ScavengeTab/StopButton");
+		Run("click Canvas/ScavengeTab/StartButton");
+		Assert.Equal("PAUSE", Text("Canvas/ScavengeTab/StartButton/Text"));
+		Run("click Canvas/ScavengeTab/StopButton");
 		Assert.Equal("START", Text("Canvas/ScavengeTab/StartButton/Text"));
 		Assert.Equal(0, Get<Image>("Canvas/ScavengeTab/Clock").fillAmount);
 		Assert.StartsWith("You find", Popup());
@@ -398,6 +401,8 @@ public class JobTests : AppTest
 		Run("click Canvas/SaveTab/Map/Checker");
 		Assert.False(Shown("Canvas/SaveTab/Map/Checker/Image"));
 		Assert.False(Shown("Canvas/SaveTab/Map/Checker/RRText"));
+		Run("click Canvas/SaveTab/Map/Checker");
+		Assert.True(Shown("Canvas/SaveTab/Map/Checker/Image"));
 		Run("click Canvas/SaveTab/Map/RightArrow");
 		Assert.Equal("hello, world", Get<InputField>("Canvas/SaveTab/Notes/Notes").text);
 	}
@@ -465,8 +470,8 @@ public class JobTests : AppTest
 		measure.StopAndDebug("took ");
 		Assert.Matches("took [0-9]+", Errors.ToString());
 
-		Assert.Equal(new Vector3(5, 1, 2), BrateNo.Lerp(new Vector3(0, 1, 2), new Vector3(10, 1, 2), 0.5f));
-		Assert.Equal(new Vector3(10, 1, 2), BrateNo.Lerp(new Vector3(0, 1, 2), new Vector3(10, 1, 2), 2));
+		Assert.Equal(new Vector3(5, 2, 3), BrateNo.Lerp(new Vector3(0, 0, 2), new Vector3(10, 4, 4), 0.5f));
+		Assert.Equal(new Vector3(10, 4, 4), BrateNo.Lerp(new Vector3(0, 0, 2), new Vector3(10, 4, 4), 2));
 		Counter.Instance.Count++;
 		Assert.Equal(1, Counter.Instance.Count);
 

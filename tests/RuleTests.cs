@@ -136,9 +136,13 @@ public class RuleTests : AppTest
 			new ScriptsData { Id = 3, English = "<i>a<b>b</i>c</b>" },
 			new ScriptsData { Id = 4, English = "> go #5#.<b>x</b>" },
 			new ScriptsData { Id = 5, English = "<i>a</i> <i>b" },
+			new ScriptsData { Id = 6, English = "x #<b>y</b>" },
+			new ScriptsData { Id = 7, English = "x #.<i>y</i>" },
+			new ScriptsData { Id = 8, English = "x #<i>y</i>" },
 		};
 		Run("gui ScriptsTest");
-		Assert.Equal(new[] { "Error in script: 2", "Error in script: 3", "Error in script: 4", "Error in script: 5" },
+		Assert.Equal(new[] { "Error in script: 2", "Error in script: 3", "Error in script: 4", "Error in script: 5", "Error in script: 6", "Error in script: 7",
+			"Error in script: 8" },
 			Errors.ToString().Split('\n').Where(line => line.StartsWith("Error")).ToArray());
 	}
 
