@@ -396,10 +396,7 @@ public static class AppScene
 			{
 				facts.Add("turned " + Number(item.transform.localRotation.eulerAngles.z));
 			}
-			if (facts.Count > 0)
-			{
-				lines.Add(path + "  " + string.Join("  ", facts));
-			}
+			lines.Add(string.Join("  ", facts.Prepend(path)));
 			Describe(Children(item), path + "/", lines);
 		}
 	}
