@@ -187,7 +187,7 @@ public static class AppScene
 		pick.Game = game;
 		pick.PressedColor = PressedColor;
 		Make("Image", pick.transform).AddComponent<Image>();
-		MakeButton("HelpButton", game.transform, () => OptionsController().OpenAboutLockpick(), "?", "?");
+		MakeButton("HelpButton", game.transform, () => Find("Canvas/Options").GetComponent<OptionsController>().OpenAboutLockpick(), "?", "?");
 		return game.gameObject;
 	}
 
@@ -281,11 +281,6 @@ public static class AppScene
 			Make("Image", box.transform).AddComponent<Image>().sprite = new Sprite { name = "Check" };
 		}
 		return options.gameObject;
-	}
-
-	private static OptionsController OptionsController()
-	{
-		return Find("Canvas/Options").GetComponent<OptionsController>();
 	}
 
 	private static GameObject Make(string name, Transform parent)

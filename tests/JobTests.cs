@@ -169,6 +169,9 @@ public class JobTests : AppTest
 		Assert.StartsWith("<b>How to play Scavenge</b>", Page());
 		Run("click Canvas/BottomBar/ScavengeButton", "click Canvas/ScavengeTab/HelpButton");
 		Assert.StartsWith("<b>How to play Scavenge</b>", Page());
+		Run("click Canvas/BottomBar/LockpickButton", "click Canvas/LockpickTab/HelpButton");
+		Assert.StartsWith("<b>How to play Lockpick</b>", Page());
+		Assert.False(Shown("Canvas/Options"));
 	}
 
 	[Fact]

@@ -67,13 +67,12 @@ namespace UnityEngine
 		{
 			if (obj is GameObject gameObject)
 			{
-				gameObject.transform.SetParent(null);
-				Host.roots.Remove(gameObject);
 				foreach (Transform item in gameObject.GetComponentsInChildren<Transform>(true))
 				{
 					item.gameObject.destroyed = true;
 					item.gameObject.components.ForEach(c => c.destroyed = true);
 				}
+				gameObject.transform.SetParent(null);
 			}
 			else if (obj is Component component)
 			{
