@@ -182,11 +182,8 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		Android,
-		IPhonePlayer,
 		WindowsPlayer,
 		WindowsEditor,
-		LinuxPlayer,
-		OSXPlayer,
 	}
 
 	public static class Input
