@@ -36,7 +36,7 @@ public class GoogleSheetsManager : MonoBehaviour
 		var pending = new List<string>(sheets);
 		Lock downloaded = new Lock(sheets, delegate
 		{
-			ApplyIfNewer(downloads["Balance"].text, downloads["Texts"].text, downloads["Scripts"].text);
+			ApplyIfNewer(downloads);
 		});
 
 		LoadingProgress.gameObject.SetActive(true);
@@ -71,13 +71,12 @@ public class GoogleSheetsManager : MonoBehaviour
 				}
 			}
 		}
-		LoadingProgress.SetProgress(1);
 		LoadingProgress.gameObject.SetActive(false);
 	}
 
-	private void ApplyIfNewer(string balance, string texts, string scripts)
+	private void ApplyIfNewer(Dictionary<string, WWW> downloads)
 	{
-		BalanceData[] balanceData = CsvReader.Read<BalanceData>(balance);
+		BalanceData[] balanceData = CsvReader.Read<BalanceData>(downloads["Balance"].text);
 		BalanceData version = System.Array.Find(balanceData, data => data.Key == "Version");
 		if (version == null || int.Parse(version.Val) <= BalanceController.Instance.Version)
 		{
@@ -85,11 +84,12 @@ public class GoogleSheetsManager : MonoBehaviour
 		}
 
 		GetComponentInChildren<BalanceDataController>().DataArray = balanceData;
-		GetComponentInChildren<TextsDataController>().DataArray = CsvReader.Read<TextsData>(texts);
-		GetComponentInChildren<ScriptsDataController>().DataArray = CsvReader.Read<ScriptsData>(scripts);
-		PlayerPrefs.SetString(SavedSheetKey + "Balance", balance);
-		PlayerPrefs.SetString(SavedSheetKey + "Texts", texts);
-		PlayerPrefs.SetString(SavedSheetKey + "Scripts", scripts);
+		GetComponentInChildren<TextsDataController>().DataArray = CsvReader.Read<TextsData>(downloads["Texts"].text);
+		GetComponentInChildren<ScriptsDataController>().DataArray = CsvReader.Read<ScriptsData>(downloads["Scripts"].text);
+		foreach (KeyValuePair<string, WWW> download in downloads)
+		{
+			PlayerPrefs.SetString(SavedSheetKey + download.Key, download.Value.text);
+		}
 
 		BalanceController.Instance.ParseBalanceData();
 		LanguageManager.Instance.UpdateLanguageData();
