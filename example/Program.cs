@@ -14,6 +14,7 @@ public static class Program
 		RuntimePlatform platform = RuntimePlatform.Android;
 		string sheets = "file://" + Path.GetFullPath("sheets") + "/{0}.csv";
 		string prefs = Path.GetFullPath("playerprefs.json");
+		bool microphone = true;
 		for (int i = 0; i + 1 < args.Length; i += 2)
 		{
 			switch (args[i])
@@ -21,11 +22,13 @@ public static class Program
 				case "--platform": platform = Enum.Parse<RuntimePlatform>(args[i + 1]); break;
 				case "--sheets": sheets = args[i + 1]; break;
 				case "--prefs": prefs = Path.GetFullPath(args[i + 1]); break;
+				case "--microphone": microphone = args[i + 1] != "none"; break;
 				default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
 			}
 		}
 
 		AppScene.Start(platform, prefs, sheets);
+		Host.MicrophoneConnected = microphone;
 		string line;
 		while (!Host.HasQuit && (line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{

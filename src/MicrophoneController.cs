@@ -74,9 +74,10 @@ public class MicrophoneController : MonoBehaviour
     /// </summary>
     private void InitMic()
     {
-        if (device == null)
+        if (device == null && Microphone.devices.Length > 0)
         {
-            // The first listed device is taken once and reused for later starts.
+            // The first listed device is taken once and reused for later starts; with none listed,
+            // the default (null) is asked for and nothing is heard.
             device = Microphone.devices[0];
         }
         // Looping 999-second clip at 44100 Hz; LevelMax reads a window just behind the write

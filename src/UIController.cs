@@ -110,6 +110,7 @@ public class UIController : MonoBehaviour
 		ScriptTab.SetActive(state == MENU_STATE.Script);
 		// Any tab change closes the options panel.
 		Options.SetActive(false);
+		OptionsButton.image.sprite = OptionsOff;
 
 		// The button of the current tab is disabled.
 		MainButton.interactable = state != MENU_STATE.Main;

@@ -338,6 +338,12 @@ public class JobTests : AppTest
 		Assert.Equal(0, Get<Image>("Canvas/ScavengeTab/Microphone/Volume").fillAmount);
 		Run("click Canvas/Popup/CloseButton", "click Canvas/ScavengeTab/Microphone/MicButton");
 		Assert.True(Get<AudioSource>("Canvas/AmbientSound").enabled);
+
+		Start();
+		Host.MicrophoneConnected = false;
+		Run("click Canvas/BottomBar/ScavengeButton", "focus on", "click Canvas/ScavengeTab/Microphone/MicButton", "mic 0.8", "wait 0.1");
+		Assert.Equal("MicOn", Get<Image>("Canvas/ScavengeTab/Microphone/MicButton/Image").sprite.name);
+		Assert.Equal(0, Get<Image>("Canvas/ScavengeTab/Microphone/Volume").fillAmount);
 	}
 
 	[Fact]

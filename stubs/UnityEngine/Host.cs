@@ -32,6 +32,11 @@ namespace UnityEngine
 		public static float MicrophoneLevel { get; set; }
 
 		/// <summary>
+		/// False on a machine with no microphone: none is listed and none starts.
+		/// </summary>
+		public static bool MicrophoneConnected { get; set; }
+
+		/// <summary>
 		/// True after a frame in which an OnGUI button took the label given to PressGuiButton.
 		/// </summary>
 		public static bool GuiButtonPressed { get; private set; }
@@ -47,6 +52,7 @@ namespace UnityEngine
 			loaded = false;
 			HasQuit = false;
 			MicrophoneLevel = 0;
+			MicrophoneConnected = true;
 			Application.platform = platform;
 			Microphone.End(null);
 			PlayerPrefs.Open(prefsFile);

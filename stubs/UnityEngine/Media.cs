@@ -43,7 +43,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// One device. Start returns a looping clip whose write position advances with frame time.
+	/// One device, or none when the host has none. Start returns a looping clip whose write position
+	/// advances with frame time.
 	/// </summary>
 	public static class Microphone
 	{
@@ -52,10 +53,14 @@ namespace UnityEngine
 		private static int clipSamples;
 		private static double recordedSeconds;
 
-		public static string[] devices { get { return new[] { "Microphone" }; } }
+		public static string[] devices { get { return Host.MicrophoneConnected ? new[] { "Microphone" } : new string[0]; } }
 
 		public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
 		{
+			if (!Host.MicrophoneConnected)
+			{
+				return null;
+			}
 			clip = new AudioClip { name = deviceName, recording = true };
 			clipFrequency = frequency;
 			clipSamples = lengthSec * frequency;
