@@ -37,8 +37,8 @@ public class UIController : MonoBehaviour
 	{
 		state = MENU_STATE.NONE;
 		previousState = MENU_STATE.NONE;
-		// 0 is Main because NONE is -1. At startup previousState becomes NONE.
-		SetState(0);
+		// At startup previousState becomes NONE.
+		SetState(MENU_STATE.Main);
 		ResetAmbient();
 	}
 
