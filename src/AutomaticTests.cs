@@ -37,7 +37,7 @@ public class AutomaticTests : MonoBehaviour{
 
 			int startB = text.IndexOf("<b>");
 			int startI = text.IndexOf("<i>");
-			int temp = 0;
+			int nextEndI = 0;
 
 			int endB, endI, nextStartB, nextStartI, nextEndB;
 
@@ -50,7 +50,7 @@ public class AutomaticTests : MonoBehaviour{
 				nextEndB = nextStartB >= 0 ? text.IndexOf("</b>", nextStartB+3) : -1;
 				endI = startI >= 0 ? text.IndexOf("</i>", startI+3) : -1;
 				nextStartI = startI >= 0 ? text.IndexOf("<i>", startI+3) : -1;
-				temp = nextStartI >= 0 ? text.IndexOf("</i>", nextStartI+3) : -1;
+				nextEndI = nextStartI >= 0 ? text.IndexOf("</i>", nextStartI+3) : -1;
 
 
 				// Without the parentheses, && binds tighter than ||, which gives the intended

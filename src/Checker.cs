@@ -48,13 +48,13 @@ public class Checker : SaveableItem
         image.SetActive(currentType == 1);
         if (transform.Find("FText") != null)
         {
-            GameObject FImage = transform.Find("FText").gameObject;
-            FImage.SetActive(currentType == 2);
+            GameObject fText = transform.Find("FText").gameObject;
+            fText.SetActive(currentType == 2);
         }
         if (transform.Find("RRText") != null)
         {
-            GameObject RRImage = transform.Find("RRText").gameObject;
-            RRImage.SetActive(currentType == 3);
+            GameObject rrText = transform.Find("RRText").gameObject;
+            rrText.SetActive(currentType == 3);
         }
     }
 }

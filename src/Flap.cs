@@ -141,10 +141,10 @@ public class Flap : MonoBehaviour {
 	/// half is 60 tall.
 	/// </summary>
 	private void RandomSize(){
-		float topGame = UnityEngine.Random.Range(minFillPercent, maxFillPercent);
-		float bottomGame = UnityEngine.Random.Range(minFillPercent, maxFillPercent);
-		float topSize = Mathf.Abs(maxY - midY) * topGame;
-        float bottomSize = Mathf.Abs(minY - midY) * bottomGame;
+		float topFillPercent = UnityEngine.Random.Range(minFillPercent, maxFillPercent);
+		float bottomFillPercent = UnityEngine.Random.Range(minFillPercent, maxFillPercent);
+		float topSize = Mathf.Abs(maxY - midY) * topFillPercent;
+        float bottomSize = Mathf.Abs(minY - midY) * bottomFillPercent;
 
 		float topTopHeight = TopTopImage.GetComponent<RectTransform>().sizeDelta.y;
         float topBottomHeight = TopBottomImage.GetComponent<RectTransform>().sizeDelta.y;
