@@ -15,7 +15,7 @@ public class MicrophoneController : MonoBehaviour
     public static float MicLoudness;
     public AudioSource[] Sounds;
 
-    private AudioClip clipRecord = new AudioClip();
+    private AudioClip clipRecord;
     private int sampleWindow = 128;
     private string device;
     private bool micEnable;

@@ -177,8 +177,7 @@ public class OptionsController : MonoBehaviour
         languagesOpen = !languagesOpen;
         for (int i = 0; i < Languages.Count; i++)
         {
-            var tr = Languages[i].transform;
-            tr.gameObject.SetActive(languagesOpen);
+            Languages[i].gameObject.SetActive(languagesOpen);
         }
 
         // After collapsing, the layout is rebuilt and the view scrolled to top so it does not hang
@@ -188,9 +187,9 @@ public class OptionsController : MonoBehaviour
             Canvas.ForceUpdateCanvases();
             LayoutRebuilder.ForceRebuildLayoutImmediate(transform.GetComponent<RectTransform>());
 
-            transform.GetComponentInChildren<ScrollRect>().verticalNormalizedPosition = languagesOpen ? transform.GetComponentInChildren<ScrollRect>().verticalNormalizedPosition : 1;
+            transform.GetComponentInChildren<ScrollRect>().verticalNormalizedPosition = 1;
         }
-        LanguagesButton.transform.parent.Find("LanguagesArrow").transform.GetComponent<RectTransform>().localRotation = Quaternion.Euler(new Vector3(0,0, languagesOpen ? -90 : 0));
+        LanguagesButton.transform.parent.Find("LanguagesArrow").GetComponent<RectTransform>().localRotation = Quaternion.Euler(new Vector3(0,0, languagesOpen ? -90 : 0));
     }
 
     /// <summary>

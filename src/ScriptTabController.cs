@@ -116,7 +116,7 @@ public class ScriptTabController : MonoBehaviour
 		button.gameObject.SetActive(true);
 		button.onClick.AddListener(() => OnButtonPressed(scriptId));
 
-		button.GetComponent<RectTransform>().transform.SetParent(Root.transform);
+		button.transform.SetParent(Root.transform);
 		button.GetComponent<RectTransform>().localScale = Vector3.one;
 
 		// "#." is replaced before "#" so "#12#." reads "12." and not "12 .".
@@ -140,7 +140,7 @@ public class ScriptTabController : MonoBehaviour
 		var textField = Instantiate(OriginalTextField.gameObject).GetComponent<Text>();
 		textField.gameObject.SetActive(true);
 
-		textField.GetComponent<RectTransform>().transform.SetParent(Root.transform);
+		textField.transform.SetParent(Root.transform);
 		textField.GetComponent<RectTransform>().localScale = Vector3.one;
 		string txt = text.Replace("<t>", "\t");
 		txt = txt.Replace("&bull;", " - ");
