@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of shared/JOBS.md, in its order, driven as a player drives the example.
+/// One test a job of the app, driven as a player drives the example.
 /// </summary>
 public class JobTests : AppTest
 {
